@@ -1,0 +1,36 @@
+using UnityEngine;
+using Lean;
+
+/// <summary>
+/// Spawns one of each listed prefab from the pool on the first frame, far off to the side at x =
+/// -150.
+/// </summary>
+public class leanSpawner : MonoBehaviour {
+
+	public GameObject[] LeanSpawnObjects;
+    private bool latestartecex = false;
+
+
+    // Use this for initialization
+    void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+        // The flag makes this run only once; doing it in Update rather than Start defers it to the
+        // first frame.
+        if(!latestartecex)
+        {
+            if (LeanSpawnObjects != null)
+            {
+                foreach (GameObject go in LeanSpawnObjects)
+                {
+                    LeanPool.Spawn(go,new Vector3(-150,0,0),Quaternion.identity);
+                }
+            }
+            latestartecex = true;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class switchCamera : MonoBehaviour {
+
+
+	public Camera[] cams;
+
+	public int cameraindex;
+	public int maxCameras;
+
+
+	void Start () {
+		maxCameras = cams.Length - 1;
+	}
+
+
+	public void nextCamera(){
+		int cameraindex_old = cameraindex;
+		cameraindex++;
+		if (cameraindex > maxCameras) {
+			cameraindex = 0;
+		}
+		// cameraindex must name the camera that is currently enabled. The next one is switched on
+		// before the old one is switched off.
+		cams [cameraindex].enabled = true;
+		cams [cameraindex_old].enabled = false;
+	}
+
+}
