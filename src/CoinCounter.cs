@@ -156,13 +156,11 @@ public class CoinCounter : MonoBehaviour
 
     public void increaseCoins(int coins)
     {
-        // This uses the literal key "coins" rather than coinKey, so the two match only while
-        // coinKey keeps its default.
-        int coinsToIncrease = PlayerPrefs.GetInt("coins");
+        int coinsToIncrease = PlayerPrefs.GetInt(coinKey);
 
         coinsToIncrease += coins;
 
-        PlayerPrefs.SetInt("coins", coinsToIncrease);
+        PlayerPrefs.SetInt(coinKey, coinsToIncrease);
     }
 
     //collisionlistener

@@ -148,9 +148,7 @@ namespace UnityStandardAssets.Vehicles.Car {
                 } 
                 else
                 {
-                    // The Z branch also reads the X-axis speed when mean values are off, while the
-                    // first placement reads worldUnitSpeedZ.
-                    p_speed = p_Car.worldUnitSpeedX;
+                    p_speed = p_Car.worldUnitSpeedZ;
                 }
 
                 if (p_speed < 0.1f) {
