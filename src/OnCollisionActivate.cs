@@ -41,7 +41,8 @@ public class OnCollisionActivate : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        if (!invulnerable && collision.gameObject.tag == "Obstacle")
+        // A limited invulnerability holds for its whole time, even where the start's own ends first.
+        if (!invulnerable && __invulnerableTimeLeft <= 0f && collision.gameObject.tag == "Obstacle")
         {
             gameOverCanvas.enabled = true;
             cGC.driveEnable = false;
