@@ -102,7 +102,7 @@ public static class GameScene
         ambient.anim = windmill.AddComponent<Animator>();
         ambient.triggers = new[] { new PropabilityString { trigger = "spin", propability = 3 }, new PropabilityString { trigger = "stop", propability = 1 } };
         ambient.startTime = 3; ambient.minTime = 2; ambient.maxTime = 4;
-        for (int i = 0; i < 4; i++) Road("Road" + i, new Vector3(0, 0, 40 * i), false);
+        for (int i = 0; i < 3; i++) Road("Road" + i, new Vector3(0, 0, 40 * i), false);
 
         // ---------- prefabs ----------
         var explosion = B.Obj("Explosion");
@@ -155,13 +155,13 @@ public static class GameScene
         spawner.preSpawnCarLeft = new Vector3(-2, 0, 150);
         spawner.preSpawnCarRight = new Vector3(2, 0, 150);
         spawner.preSpawnCarMiddle = new Vector3(6, 0, 150);
-        spawner.spawnedCarSpeedLeft = new Vector3(0, 0, 20);
+        spawner.spawnedCarSpeedLeft = new Vector3(0, 0, 10);
         spawner.spawnedCarSpeedRight = new Vector3(0, 0, 15);
         spawner.spawnedCarSpeedMiddle = new Vector3(0, 0, 10);
 
         segments.playerPosition = player.transform;
         segments.segmentSize = 40;
-        segments.preSpawnTile = 3;
+        segments.preSpawnTile = 2;
         segments.segmentPool = new[]
         {
             new levelSegmentSpawner.SegmentSet { segmentTiles = new[] { roadPlain, roadCoins, roadPlain } },
@@ -280,7 +280,6 @@ public static class GameScene
         B.Button("OpenGarage", menu, () => garage.enabled = true, () => menu.enabled = false);
         B.Button("OpenHouses", menu, () => housesCanvas.enabled = true, () => menu.enabled = false);
         B.Button("OpenSettings", menu, () => settings.enabled = true, () => menu.enabled = false);
-        SceneButton("OpenCombat", menu, "Combat");
         SceneButton("OpenCarSelect", menu, "CarSelect");
 
         // Settings

@@ -51,7 +51,7 @@ public class Host
                 case "tapon": TapOn(Arg(a, 1)); break;
                 case "axis": Engine.SetAxis(Arg(a, 1), F(a, 2)); break;
                 case "button":
-                    Engine.ButtonDown(Arg(a, 1)); Engine.Frame();
+                    Engine.Frame();
                     Engine.ButtonUp(Arg(a, 1)); Engine.Frame();
                     break;
                 case "click": Click(Arg(a, 1)); break;
@@ -59,7 +59,8 @@ public class Host
                 case "put": Put(Arg(a, 1), F(a, 2), F(a, 3)); break;
                 case "jump": Jump(F(a, 1)); break;
                 case "load":
-                    if (scenes.ContainsKey(Arg(a, 1))) Engine.LoadScene(a[1]);
+                    // Opens the scene as the engine starts one on Play: with time running.
+                    if (scenes.ContainsKey(Arg(a, 1))) { Time.timeScale = 1f; Engine.LoadScene(a[1]); }
                     else Print("no scene " + a[1] + " (scenes: " + string.Join(", ", scenes.Keys) + ")");
                     break;
                 case "show": Show(); break;

@@ -65,7 +65,6 @@ namespace UnityEngine
         public static void PointerDown(Vector3 screenPosition) { mousePosition = screenPosition; mouseDownFrame = frame + 1; }
         public static void PointerUp() => mouseUpFrame = frame + 1;
         public static void SetAxis(string name, float value) => axes[name] = value;
-        public static void ButtonDown(string name) { }
         public static void ButtonUp(string name) => buttonUpFrames[name] = frame + 1;
 
         public static void Reset(int seed = 1)
