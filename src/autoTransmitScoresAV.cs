@@ -21,27 +21,23 @@ public class autoTransmitScoresAV : MonoBehaviour
         int score = TXT.i_x;
         int cars = PlayerPrefs.GetInt(keyUnlockedCars);
 
-        if (score >= 100)
-            Social.ReportProgress(RoadRushRacer.achievement_100_points, 100.0, (bool success) => { });
-        if (score >= 500)
-            Social.ReportProgress(RoadRushRacer.achievement_500_points, 100.0, (bool success) => { });
-        if (score >= 1000)
-            Social.ReportProgress(RoadRushRacer.achievement_1000_points, 100.0, (bool success) => { });
-        if (score >= 1500)
-            Social.ReportProgress(RoadRushRacer.achievement_1500_points, 100.0, (bool success) => { });
-        if (score >= 2500)
-            Social.ReportProgress(RoadRushRacer.achievement_2500_points, 100.0, (bool success) => { });
-        if (score >= 5000)
-            Social.ReportProgress(RoadRushRacer.achievement_5000_points, 100.0, (bool success) => { });
+        reportReached(score, 100, RoadRushRacer.achievement_100_points);
+        reportReached(score, 500, RoadRushRacer.achievement_500_points);
+        reportReached(score, 1000, RoadRushRacer.achievement_1000_points);
+        reportReached(score, 1500, RoadRushRacer.achievement_1500_points);
+        reportReached(score, 2500, RoadRushRacer.achievement_2500_points);
+        reportReached(score, 5000, RoadRushRacer.achievement_5000_points);
 
-        if (cars >= 10)
-            Social.ReportProgress(RoadRushRacer.achievement_10_cars, 100.0, (bool success) => { });
-        if (cars >= 20)
-            Social.ReportProgress(RoadRushRacer.achievement_20_cars, 100.0, (bool success) => { });
-        if (cars >= 30)
-            Social.ReportProgress(RoadRushRacer.achievement_30_cars, 100.0, (bool success) => { });
-        if (cars >= 40)
-            Social.ReportProgress(RoadRushRacer.achievement_40_cars, 100.0, (bool success) => { });
+        reportReached(cars, 10, RoadRushRacer.achievement_10_cars);
+        reportReached(cars, 20, RoadRushRacer.achievement_20_cars);
+        reportReached(cars, 30, RoadRushRacer.achievement_30_cars);
+        reportReached(cars, 40, RoadRushRacer.achievement_40_cars);
+    }
+
+    private void reportReached(int value, int needed, string achievement)
+    {
+        if (value >= needed)
+            Social.ReportProgress(achievement, 100.0, (bool success) => { });
     }
 
     /// <summary>
