@@ -247,6 +247,20 @@ public class RunTests
     }
 
     [Fact]
+    public void ABenchmarkRunGoesToTheBenchmarkBoardAndCountsItsChallenge()
+    {
+        var play = new Play();
+        play.Do("load Benchmark", "run 0.5");
+        Today<challenge_benchmark>();
+        play.Do("click Start", "run 4", "put Car 0 15", "run 1.5");
+        Assert.True(Play.Shown("GameOverCanvas"));
+        Assert.Equal(Score, Social.Scores[RoadRushRacer.leaderboard_benchmark]);
+        Assert.False(Social.Scores.ContainsKey(RoadRushRacer.leaderboard_highscore));
+        Assert.True(Play.Slider("ChallengeProgress") > 0);
+        play.NoExceptions();
+    }
+
+    [Fact]
     public void CarHitWhileInvulnerableIsKnockedAway()
     {
         var play = new Play();
