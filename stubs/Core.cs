@@ -72,7 +72,7 @@ namespace UnityEngine
         {
             if (activeFlag == value) return;
             activeFlag = value;
-            if (!value) Engine.StopCoroutinesUnder(this);
+            if (!value) Engine.StopInactiveCoroutines();
         }
 
         public T GetComponent<T>()

@@ -214,9 +214,7 @@ namespace UnityEngine
             foreach (var c in go.components.ToList())
             {
                 if (c is not MonoBehaviour mb) continue;
-                var withArg = value != null ? Find(mb.GetType(), method, true) : null;
-                var m = withArg ?? Find(mb.GetType(), method);
-                if (m == null && value == null) m = Find(mb.GetType(), method, true);
+                var m = Find(mb.GetType(), method, value != null) ?? Find(mb.GetType(), method, value == null);
                 if (m == null) continue;
                 received = true;
                 Invoke(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null);
@@ -269,7 +267,7 @@ namespace UnityEngine
             co.done = true;
         }
 
-        internal static void StopCoroutinesUnder(GameObject go)
+        internal static void StopInactiveCoroutines()
         {
             foreach (var co in coroutines)
                 if (!co.done && !co.owner.gameObject.activeInHierarchy) co.done = true;

@@ -65,7 +65,7 @@ namespace UnityEngine
 
         internal static void Clear() => overlapping = new HashSet<(BoxCollider, BoxCollider)>();
 
-        static IEnumerable<BoxCollider> Boxes() =>
+        static List<BoxCollider> Boxes() =>
             Engine.SceneObjects.Where(go => go.activeInHierarchy)
                 .SelectMany(go => go.components.OfType<BoxCollider>()).Where(b => b.enabled).ToList();
 
@@ -99,14 +99,15 @@ namespace UnityEngine
                 go.transform.position = p;
             }
 
-            var boxes = Boxes().ToList();
+            var boxes = Boxes();
+            var bodied = boxes.Select(b => HasBody(b.gameObject)).ToList();
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             var starting = new List<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
                     BoxCollider a = boxes[i], b = boxes[j];
-                    if (a.gameObject == b.gameObject || !(HasBody(a.gameObject) || HasBody(b.gameObject))) continue;
+                    if (a.gameObject == b.gameObject || !(bodied[i] || bodied[j])) continue;
                     var (amin, amax) = Bounds(a);
                     var (bmin, bmax) = Bounds(b);
                     if (amin.x >= bmax.x || bmin.x >= amax.x || amin.y >= bmax.y || bmin.y >= amax.y || amin.z >= bmax.z || bmin.z >= amax.z) continue;
