@@ -19,7 +19,8 @@ public static class CombatScene
 
         var enemy = B.Box("Enemy", new Vector3(0, 0, 10), new Vector3(4, 2, 1), tag: "Enemy");
         B.Body(enemy, false, false);
-        var cct = enemy.AddComponent<CrateCombatText>();
+        // The damage texts hang under their own object: the killing hit's text outlives the enemy.
+        var cct = B.Obj("EnemyTexts", null, enemy.transform.position).AddComponent<CrateCombatText>();
         cct.CBTprefab = B.CombatTextPrefab();
         var e = enemy.AddComponent<Enemy>();
         e.health = 50;

@@ -16,7 +16,7 @@ public static class GameScene
 
     public static void Build(bool benchmark)
     {
-        // ---------- the scripts object (first: its ActionBomb is wired into the event buttons) ----------
+        // ---------- the scripts and challenges objects (first: their ActionBomb and ChallengeTimer are wired into the event buttons) ----------
         var scripts = B.Obj("Scripts", tag: "scripts");
         var txt = scripts.AddComponent<TransformXtoText>();
         var spawner = scripts.AddComponent<carsSpawner>();
@@ -33,6 +33,8 @@ public static class GameScene
         var firstStart = scripts.AddComponent<firstStartCanvasSetter>();
 
         actionBomb = bomb;
+        var challenges = B.Obj("Challenges");
+        var timer = challengeTimer = challenges.AddComponent<ChallengeTimer>();
         roadMaterial = new Material { name = "road" };
 
         // ---------- the player ----------
@@ -205,13 +207,11 @@ public static class GameScene
         prewarm.LeanSpawnObjects = new[] { roadPlain, roadTunnel };
 
         // ---------- challenges ----------
-        var challenges = B.Obj("Challenges");
-        var timer = challenges.AddComponent<ChallengeTimer>();
         timer.sliderColorNormal = B.Rgb(1, 1, 1);
         timer.sliderColorFinished = B.Rgb(0.2f, 0.9f, 0.2f);
 
         // ---------- canvases ----------
-        var hud = B.Canvas("HudCanvas", true);
+        var hud = B.Canvas("HudCanvas", false);
         var menu = B.Canvas("MenuCanvas", true);
         var menuAnim = menu.gameObject.AddComponent<Animator>();
         var first = B.Canvas("FirstStartCanvas", false);
@@ -274,7 +274,7 @@ public static class GameScene
 
         // Menu
         var others = new[] { first, settings, garage, housesCanvas };
-        B.Button("Start", menu, press.startGame, () => menu.enabled = false,
+        B.Button("Start", menu, press.startGame, () => menu.enabled = false, () => hud.enabled = true,
             () => { foreach (var c in others) c.enabled = false; }, () => menuAnim.SetTrigger("startgame"));
         coins.coinAllDisplay2 = B.Text("MenuCoins", menu, "0");
         B.Button("OpenGarage", menu, () => garage.enabled = true, () => menu.enabled = false);
@@ -504,10 +504,12 @@ public static class GameScene
         var eb = go.AddComponent<eventButton>();
         eb.anim = go.AddComponent<Animator>();
         eb._actionBombScript = actionBomb;
+        eb.cT = challengeTimer;
         return go;
     }
 
     static ActionBomb actionBomb;
+    static ChallengeTimer challengeTimer;
     static Material roadMaterial;
 
     static GameObject TrafficCar(string name, Vector3 size, float speed)
@@ -522,7 +524,7 @@ public static class GameScene
         honk.honkObject = B.Obj("Honk", c, new Vector3(0, 2, 0));
         honk.honkObject.SetActive(false);
         c.AddComponent<DistancePointsMultiplier>();
-        AwayDestroy(c, true, 30);
+        AwayDestroy(c, false, 30); // destroyed once passed: its scripts set up only in Start, so a reused copy would keep its first life
         var wreck = B.Box("Wreck", Vector3.zero, new Vector3(size.x, size.y / 2, size.z), c);
         wreck.GetComponent<BoxCollider>().enabled = false;
         var dismount = c.AddComponent<dismount_traffic>();

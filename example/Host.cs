@@ -145,6 +145,9 @@ public class Host
     {
         var go = Find(name);
         if (go == null) return;
+        // As on the engine, a disabled Canvas neither draws nor takes touches.
+        for (var up = go.transform; up != null; up = up.parent)
+            if (up.GetComponent<Canvas>() is Canvas c && !c.enabled) { Print(name + " is not shown"); return; }
         bool done = false;
         var b = go.GetComponent<Button>();
         if (b != null)

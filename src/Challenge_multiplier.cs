@@ -12,6 +12,8 @@ public class Challenge_multiplier : challengeImplementation
         // while active, uncompleted and challenges are enabled.
         if (_cState.active && !_cState.isCompleted && _cState.challengeTimer.challengesEnabled)
         {
+            if (_cState.__numberReached > maxMultiplier) // the progress restored from PlayerPrefs
+                maxMultiplier = _cState.__numberReached;
             if (multiplier > maxMultiplier)
             {
                 maxMultiplier = multiplier;

@@ -14,6 +14,7 @@ public class eventButton : MonoBehaviour {
 
     private OnCollisionActivate oca;
     public ActionBomb _actionBombScript;
+    public ChallengeTimer cT;
     private PowerUpTimeSlow PUTS;
 
     public float _delayToBomb = 1f;
@@ -31,13 +32,15 @@ public class eventButton : MonoBehaviour {
 
     /// <summary>
     /// Clicks are ignored after one execute until the trigger resets wasSet, or while isClickable
-    /// is false.
+    /// is false. A tap that sets the button off counts as a button press for the challenges.
     /// </summary>
     void OnBoxClick()
     {
         if (!wasSet && isClickable)
         {
             execute();
+            if (cT != null)
+                cT.gameObject.SendMessage("buttonClick");
         }
     }
 

@@ -30,7 +30,7 @@ public class MenuTests
     {
         var play = new Play();                                   // seed 1 rolls "Collect 10 coins"
         Assert.True(Play.Get<Text>("Challenge_coins").enabled);
-        play.Do("click Start", "run 1");
+        play.Do("click Continue", "click Start", "run 1");
         play.Do(CoinRow(5));
         Assert.Equal(0.5f, Play.Slider("ChallengeProgress"), 3);
         play.Do(CoinRow(5));
@@ -48,7 +48,7 @@ public class MenuTests
     public void SameDayKeepsTheChallengeNewDayPicksAnew()
     {
         var play = new Play();
-        play.Do("click Start", "run 1");
+        play.Do("click Continue", "click Start", "run 1");
         play.Do(CoinRow(5));
         play.Do("load Game", "run 0.5");
         Assert.True(Play.Get<Text>("Challenge_coins").enabled);
@@ -68,7 +68,7 @@ public class MenuTests
     {
         var play = new Play();
         Savings(play, 150);
-        play.Do("click GarageRight");
+        play.Do("click OpenGarage", "click GarageRight");
         Assert.Equal(new[] { "MUSCLE", "45", "80", "1.2", "0" }, Garage());
         play.Do("click BuyCoins");
         Assert.Equal(50, Coins);
@@ -85,7 +85,7 @@ public class MenuTests
     public void GarageWrapsAcrossGroups()
     {
         var play = new Play();
-        play.Do("click GarageLeft");                             // before the first car: the last of the last group
+        play.Do("click Continue", "click OpenGarage", "click GarageLeft");                             // before the first car: the last of the last group
         Assert.Equal(new[] { "ROCKET", "60", "110", "2", "100" }, Garage());
         play.Do("click GarageRight");
         Assert.Equal("ROADSTER", Play.Text("CarName"));
@@ -99,12 +99,12 @@ public class MenuTests
     {
         var play = new Play();
         Savings(play, 99);
-        play.Do("click GarageRight", "click BuyCoins");          // Muscle costs 100
+        play.Do("click OpenGarage", "click GarageRight", "click BuyCoins");          // Muscle costs 100
         play.Do("click GarageLeft", "click GarageLeft", "click BuyCoins", "click BuyVideo");  // Rocket: group locked
         Assert.Equal(99, Coins);
         Assert.Equal(0, PlayerPrefs.GetInt("Muscle") + PlayerPrefs.GetInt("Rocket"));
         Savings(play, 1000);
-        play.Do("click BuyCoins", "click BuyVideo");             // the Roadster is owned
+        play.Do("click OpenGarage", "click BuyCoins", "click BuyVideo");             // the Roadster is owned
         play.Do("click GarageLeft", "click BuyCoins", "click BuyVideo");
         Assert.Equal(1000, Coins);
         Assert.Equal(0, PlayerPrefs.GetInt("Rocket"));
@@ -117,7 +117,7 @@ public class MenuTests
         var play = new Play();
         PlayerPrefs.SetInt("highscore", 100);
         Savings(play, 100);
-        play.Do("click GarageLeft", "click BuyCoins");
+        play.Do("click OpenGarage", "click GarageLeft", "click BuyCoins");
         Assert.Equal(1, PlayerPrefs.GetInt("Rocket"));
         Assert.Equal(0, Coins);
         play.NoExceptions();
@@ -127,7 +127,7 @@ public class MenuTests
     public void VideoGrantsTheShownCarForNoCoins()
     {
         var play = new Play();
-        play.Do("click GarageRight", "click BuyVideo", "load Game", "run 0.5");
+        play.Do("click Continue", "click OpenGarage", "click GarageRight", "click BuyVideo", "load Game", "run 0.5");
         Assert.Equal("MUSCLE", Play.Text("CarName"));
         Assert.False(Play.Get<Button>("BuyVideo").interactable);   // owned now
         Assert.Equal(0, Coins);
@@ -138,9 +138,9 @@ public class MenuTests
     public void AnUnownedCarIsNotKeptAsTheLoadedCar()
     {
         var play = new Play();
-        play.Do("click GarageRight", "load Game", "run 0.5");
+        play.Do("click Continue", "click OpenGarage", "click GarageRight", "load Game", "run 0.5");
         Assert.Equal(new[] { "ROADSTER", "40" }, new[] { Play.Text("CarName"), Play.Text("TopSpeed") });
-        play.Do("click GarageRight", "click CloseGarage", "click Start", "run 2.5");
+        play.Do("click OpenGarage", "click GarageRight", "click CloseGarage", "click Start", "run 2.5");
         Assert.Equal(40f, Play.Player.GetComponent<Rigidbody>().velocity.magnitude, 0);
         play.NoExceptions();
     }
@@ -153,7 +153,7 @@ public class MenuTests
         var play = new Play();
         Assert.Equal("30", Play.Text("HouseCost"));
         Savings(play, 100);
-        play.Do("click BuyHouse", "run 0.1");
+        play.Do("click OpenHouses", "click BuyHouse", "run 0.1");
         Assert.Equal(70, Coins);
         Assert.Equal("80", Play.Text("HouseCost"));
         Assert.Equal("25", Play.Text("Score"));
@@ -169,13 +169,13 @@ public class MenuTests
     {
         var play = new Play();
         Savings(play, 50);
-        play.Do("click BuyHouse", "click BuyHouse");             // 30 paid, then 20 left for an 80 house
+        play.Do("click OpenHouses", "click BuyHouse", "click BuyHouse");             // 30 paid, then 20 left for an 80 house
         Assert.Equal(20, Coins);
         Assert.Equal("80", Play.Text("HouseCost"));
         Assert.False(Play.Get<Button>("BuyHouse").interactable);
         Assert.True(Play.Object("House1").activeSelf);
         Savings(play, 1000);
-        play.Do("click BuyHouse", "click BuyHouse", "run 0.1");
+        play.Do("click OpenHouses", "click BuyHouse", "click BuyHouse", "run 0.1");
         Assert.Equal(720, Coins);
         Assert.True(Play.Object("House3").activeSelf);
         Assert.False(Play.Object("BuyHouse").activeSelf);
@@ -193,7 +193,7 @@ public class MenuTests
     {
         var play = new Play();
         Assert.Equal("English", Language);
-        play.Do("click Language");
+        play.Do("click Continue", "click OpenSettings", "click Language");
         Assert.Equal("German", Language);
         play.Do("load Game", "run 0.5");
         Assert.Equal("German", Language);
@@ -204,7 +204,7 @@ public class MenuTests
     public void LanguageWrapsAfterTheLast()
     {
         var play = new Play();
-        play.Do("click Language", "click Language", "click Language");
+        play.Do("click Continue", "click OpenSettings", "click Language", "click Language", "click Language");
         Assert.Equal("Spanish", Language);
         play.Do("click Language");
         Assert.Equal("English", Language);
@@ -216,12 +216,12 @@ public class MenuTests
     {
         var play = new Play();
         Assert.True(Screen.fullScreen);
-        play.Do("click Fullscreen");
+        play.Do("click Continue", "click OpenSettings", "click Fullscreen");
         Assert.False(Screen.fullScreen);
         play.Do("load Game", "run 0.5");
         Assert.False(Screen.fullScreen);
         Assert.False(Play.Get<Toggle>("Fullscreen").isOn);
-        play.Do("click Fullscreen");
+        play.Do("click OpenSettings", "click Fullscreen");
         Assert.True(Screen.fullScreen);
         play.NoExceptions();
     }
@@ -231,12 +231,12 @@ public class MenuTests
     {
         var play = new Play();
         Assert.Equal(LightShadows.None, Play.Get<Light>("Sun").shadows);
-        play.Do("click Shadows");
+        play.Do("click Continue", "click OpenSettings", "click Shadows");
         Assert.Equal(LightShadows.Hard, Play.Get<Light>("Sun").shadows);
         play.Do("load Game", "run 0.5");
         Assert.Equal(LightShadows.Hard, Play.Get<Light>("Sun").shadows);
         Assert.True(Play.Get<Toggle>("Shadows").isOn);
-        play.Do("click Shadows");
+        play.Do("click OpenSettings", "click Shadows");
         Assert.Equal(LightShadows.None, Play.Get<Light>("Sun").shadows);
         play.NoExceptions();
     }
@@ -248,11 +248,11 @@ public class MenuTests
     {
         var play = new Play();
         Assert.Equal(new[] { true, true }, ShadowLights);
-        play.Do("click ShadowQuality");
+        play.Do("click Continue", "click OpenSettings", "click ShadowQuality");
         Assert.Equal(new[] { false, false }, ShadowLights);
         play.Do("load Game", "run 0.5");
         Assert.Equal(new[] { false, false }, ShadowLights);
-        play.Do("click ShadowQuality");                          // past the last setting: back to the first
+        play.Do("click OpenSettings", "click ShadowQuality");   // past the last setting: back to the first
         Assert.Equal(new[] { true, true }, ShadowLights);
         Assert.Equal("SHADOWS    HIGH", Play.Text("ShadowButton"));
         play.NoExceptions();
@@ -269,12 +269,12 @@ public class MenuTests
     public void TrafficSideClearsTheTrafficAndSwapsTheLanes()
     {
         var play = new Play(seed: 3);
-        play.Do("click Start", "axis Horizontal 1", "run 2");   // in the right lane
+        play.Do("click Continue", "click Start", "axis Horizontal 1", "run 2");   // in the right lane
         Assert.NotEmpty(LaneSides());
         Assert.All(LaneSides(), s => Assert.True(s > 0));
-        play.Do("click TrafficLeft", "run 0.02");
+        play.Do("load Game", "run 0.5", "put Car 0 60", "click OpenSettings", "click TrafficLeft", "run 0.02"); // a car the road put ahead
         Assert.Equal(0, Play.Count("Obstacle"));
-        play.Do("run 2");
+        play.Do("click CloseSettings", "click Start", "run 2");
         Assert.NotEmpty(LaneSides());
         Assert.All(LaneSides(), s => Assert.True(s < 0));
         play.Do("load Game", "run 0.5");
@@ -306,7 +306,7 @@ public class MenuTests
     public void WeatherOnRollsDayNightAndRainAndIsKept()
     {
         var play = new Play();
-        play.Do("click Weather");
+        play.Do("click Continue", "click OpenSettings", "click Weather");
         var seen = new HashSet<(bool, bool)> { Weather() };
         for (int i = 0; i < 6; i++)
         {
@@ -340,12 +340,12 @@ public class MenuTests
     {
         var play = new Play();
         Assert.Equal("1920x1080 FULL 1920x1080", Resolution);
-        play.Do("click ResolutionUp");
+        play.Do("click Continue", "click OpenSettings", "click ResolutionUp");
         Assert.Equal("1440x810 HIGH 1440x810", Resolution);
         Screen.SetResolution(1920, 1080, true);                  // the next launch opens at the device's size
         play.Do("load Game", "run 0.5");
         Assert.Equal("1440x810 HIGH 1440x810", Resolution);
-        play.Do("click ResolutionUp");                           // still a factor of the first launch's 1920x1080
+        play.Do("click OpenSettings", "click ResolutionUp");                           // still a factor of the first launch's 1920x1080
         Assert.Equal("960x540 MEDIUM 960x540", Resolution);
         play.NoExceptions();
     }
@@ -354,7 +354,7 @@ public class MenuTests
     public void ResolutionWrapsThroughNative()
     {
         var play = new Play();
-        play.Do("click ResolutionDown");
+        play.Do("click Continue", "click OpenSettings", "click ResolutionDown");
         Assert.Equal("672x378 LOW 672x378", Resolution);
         play.Do("click ResolutionUp");
         Assert.Equal("1920x1080 FULL 1920x1080", Resolution);
@@ -367,7 +367,7 @@ public class MenuTests
     public void CameraSwitchesToTheNextAndWraps()
     {
         var play = new Play();
-        play.Do("click Camera");
+        play.Do("click Continue", "click OpenSettings", "click Camera");
         Assert.False(Play.Get<Camera>("GameCamera").enabled);
         Assert.True(Play.Get<Camera>("TopCamera").enabled);
         play.Do("click Camera");
@@ -380,7 +380,7 @@ public class MenuTests
 
     static void Crash(Play play)
     {
-        play.Do("click Start", "run 4", "put Car 0 30", "run 1");
+        play.Do("click Continue", "click Start", "run 4", "put Car 0 30", "run 1");
         Assert.True(Play.Shown("GameOverCanvas"));
     }
 
@@ -414,7 +414,7 @@ public class MenuTests
     public void SceneButtonsOpenTheirScenes()
     {
         var play = new Play();
-        Assert.Contains("scene CarSelect", play.Do("click OpenCarSelect", "run 0.1", "show"));
+        Assert.Contains("scene CarSelect", play.Do("click Continue", "click OpenCarSelect", "run 0.1", "show"));
         Assert.Contains("scene Game", play.Do("click Back", "run 0.1", "show"));
         Assert.Contains("scene Game", play.Do("load Combat", "click Back", "run 0.1", "show"));
         play.NoExceptions();
@@ -426,7 +426,7 @@ public class MenuTests
     public void EmailOpensAnEscapedMailto()
     {
         var play = new Play();
-        Assert.Contains("OpenURL: mailto:support@studio.example?subject=Road%20Rush%20Racer&body=Hi%2C", play.Do("click Email"));
+        Assert.Contains("OpenURL: mailto:support@studio.example?subject=Road%20Rush%20Racer&body=Hi%2C", play.Do("click Continue", "click OpenSettings", "click Email"));
         play.NoExceptions();
     }
 }

@@ -13,7 +13,7 @@ public class PickupTests
     {
         var play = new Play();
         Today<challenge_CoinCollector>();
-        play.Do("click Start", "run 1", "put Coin 0 10", "run 0.3");
+        play.Do("click Continue", "click Start", "run 1", "put Coin 0 10", "run 0.3");
         Assert.Equal("1", Play.Text("Coins"));
         Assert.Equal("1", Play.Text("SessionCoins"));
         Assert.Equal(1, PlayerPrefs.GetInt("coins"));
@@ -36,7 +36,7 @@ public class PickupTests
     public void CoinTotalIsKeptAcrossLaunchesAndSessionCountRestarts()
     {
         var play = new Play();
-        play.Do("click Start", "run 1", "put Coin 0 10", "run 0.5", "load Game", "run 0.5");
+        play.Do("click Continue", "click Start", "run 1", "put Coin 0 10", "run 0.5", "load Game", "run 0.5");
         Assert.Equal("1", Play.Text("Coins"));
         Assert.Equal("0", Play.Text("SessionCoins"));
         play.Do("click Start", "run 1", "put Coin 0 10", "run 0.5");
@@ -50,7 +50,7 @@ public class PickupTests
     public void TimeSlowLastsItsRealDurationSpeedsTheCarUpThenEasesBack()
     {
         var play = new Play();
-        play.Do("click Start", "run 1", "put TimeSlow 0 10", "run 2");
+        play.Do("click Continue", "click Start", "run 1", "put TimeSlow 0 10", "run 2");
         Assert.Equal(0.5f, Time.timeScale);
         Assert.InRange(SlowLeft, 7.9f, 8.3f);
         Assert.True(Speed > 60);
@@ -66,10 +66,13 @@ public class PickupTests
     public void ASecondTimeSlowRestartsItsDurationInsteadOfStacking()
     {
         var play = new Play();
-        play.Do("click Start", "run 1", "put TimeSlow 0 10", "run 4");
+        Today<Challenge_countTimeslow>();
+        play.Do("click Continue", "click Start", "run 1", "put TimeSlow 0 10", "run 4");
         Assert.InRange(SlowLeft, 5.5f, 6.5f);
+        Assert.Equal(0.5f, Play.Slider("ChallengeProgress"), 3);
         play.Do("put TimeSlow 0 10", "run 0.5");
         Assert.InRange(SlowLeft, 9.3f, 10f);
+        Assert.Equal(1f, Play.Slider("ChallengeProgress"), 3);
         play.NoExceptions();
     }
 
@@ -78,7 +81,7 @@ public class PickupTests
     {
         var play = new Play();
         Today<Challenge_boostCrash>();
-        play.Do("click Start", "run 3.5", "put Boost 0 10", "run 1.5");
+        play.Do("click Continue", "click Start", "run 3.5", "put Boost 0 10", "run 1.5");
         Assert.Equal(float.Parse(Play.Text("TopBoost")), Speed, 0);
         var car = Put(play, "Car 0 15");
         play.Do("run 1");
@@ -92,7 +95,7 @@ public class PickupTests
     public void ASecondBoostExtendsItThenSpeedAndVulnerabilityComeBack()
     {
         var play = new Play();
-        play.Do("click Start", "run 3.5", "put Boost 0 10", "run 2.5", "put Boost 0 10", "run 4");
+        play.Do("click Continue", "click Start", "run 3.5", "put Boost 0 10", "run 2.5", "put Boost 0 10", "run 4");
         Assert.Equal(70f, Speed, 0); // the first boost alone would have ended
         var car = Put(play, "Car 0 15");
         play.Do("run 1");
@@ -110,7 +113,7 @@ public class PickupTests
     {
         var play = new Play();
         Today<Challenge_countJumps>();
-        play.Do("click Start", "run 4");
+        play.Do("click Continue", "click Start", "run 4");
         Assert.InRange(Play.Slider("Fuel"), 0.9f, 0.95f);
         play.Do("tap", "run 0.1", "jump 8", "run 0.3");
         var car = Play.Player.transform;
@@ -132,7 +135,7 @@ public class PickupTests
     {
         var play = new Play();
         Today<Challenge_nuFuel>();
-        play.Do("click Start", "run 5");
+        play.Do("click Continue", "click Start", "run 5");
         Assert.Equal(0.9f, Play.Slider("Fuel"), 2);
         // Boost pickups keep the traffic off for the ~50 s a full tank lasts.
         for (int i = 0; i < 15 && Play.Slider("Fuel") > 0; i++) play.Do("put Boost 0 10", "run 4");
@@ -148,7 +151,7 @@ public class PickupTests
     public void PauseStopsTimeThenCountsDown3_2_1AndPlayGoesOn()
     {
         var play = new Play();
-        play.Do("click Start", "run 1", "click Pause", "run 1");
+        play.Do("click Continue", "click Start", "run 1", "click Pause", "run 1");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Play.Shown("PauseCanvas"));
         float z = Z;
@@ -170,7 +173,7 @@ public class PickupTests
     public void PauseDuringATimeSlowHoldsItAndResumesSlowed()
     {
         var play = new Play();
-        play.Do("click Start", "run 1", "put TimeSlow 0 10", "run 1");
+        play.Do("click Continue", "click Start", "run 1", "put TimeSlow 0 10", "run 1");
         string left = Play.Text("TimeSlowLeft");
         play.Do("click Pause", "run 2");
         Assert.Equal(left, Play.Text("TimeSlowLeft"));
@@ -183,7 +186,7 @@ public class PickupTests
     public void TappingAnEventButtonShakesSlowsProtectsAndBombsTheTraffic()
     {
         var play = new Play();
-        play.Do("click Start", "run 1", "put EventTrigger 0 10", "run 0.5");
+        play.Do("click Continue", "click Start", "run 1", "put EventTrigger 0 10", "run 0.5");
         var button = Play.Object("SideButton");
         Assert.True(button.activeInHierarchy);
         var cam = Play.Object("GameCamera").transform;
@@ -206,13 +209,16 @@ public class PickupTests
     public void ASetOffButtonIgnoresTapsButAnEventTriggerReachingItSetsItOff()
     {
         var play = new Play();
-        play.Do("click Start", "run 1", "put EventTrigger 0 10", "run 0.5", "tapon SideButton", "run 2.2", "tapon SideButton");
+        Today<challenge_buttonpress>();
+        play.Do("click Continue", "click Start", "run 1", "put EventTrigger 0 10", "run 0.5", "tapon SideButton", "run 2.2", "tapon SideButton");
         var button = Play.Object("SideButton");
         var triggers = button.GetComponent<Animator>().Triggers;
         Assert.Single(triggers);
+        Assert.Equal(1 / 3f, Play.Slider("ChallengeProgress"), 3);   // the set-off tap counts, the ignored one not
         play.Do("put EventTrigger 0 35", "run 0.7");
         Assert.Equal(2, triggers.Count);
         Assert.False(button.activeSelf);
+        Assert.Equal(1 / 3f, Play.Slider("ChallengeProgress"), 3);   // nor does an EventTrigger setting it off
         play.NoExceptions();
     }
 }

@@ -54,7 +54,12 @@ public class RunTests
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(0f, Z);
         Assert.False(motor.enabled);
+        Assert.Contains("Start is not shown", play.Do("click Start", "run 0.5"));   // behind the first start's welcome
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Contains("Pause is not shown", play.Do("click Continue", "click Pause"));
+        Assert.False(Play.Shown("HudCanvas"));
         play.Do("click Start", "run 1");
+        Assert.True(Play.Shown("HudCanvas"));
         Assert.Equal(1f, Time.timeScale);
         Assert.InRange(Z, 10f, 40f);
         Assert.False(Play.Shown("MenuCanvas"));
@@ -73,7 +78,7 @@ public class RunTests
     {
         var play = new Play();
         Today<Challenge_switchLane>();
-        play.Do("click Start", "run 1", "tap", "run 1");
+        play.Do("click Continue", "click Start", "run 1", "tap", "run 1");
         Assert.Equal(-2f, X, 0.3f); // taps count only after the tap delay
         Assert.Equal(float.Parse(Play.Text("TopSpeed")), Speed, 0);
         play.Do("run 1", "tap", "run 1.5");
@@ -89,7 +94,7 @@ public class RunTests
     {
         var play = new Play();
         var pooledAtStart = Tiles();
-        play.Do("click Start", "run 6");
+        play.Do("click Continue", "click Start", "run 6");
         Assert.Contains(ActiveTileZ(), z => z >= Z + 40);
         Assert.DoesNotContain(ActiveTileZ(), z => z < Z - 100);
         Assert.Contains(Tiles(), t => !t.activeSelf); // passed tiles wait in the pool
@@ -101,7 +106,7 @@ public class RunTests
     public void RoadAheadHasNoGaps()
     {
         var play = new Play();
-        play.Do("click Start", "run 6");
+        play.Do("click Continue", "click Start", "run 6");
         for (float z = (int)(Z / 40) * 40; z <= Z + 40; z += 40)
             Assert.True(ActiveTileZ().Any(t => Mathf.Abs(t - z) < 1), $"no tile at {z}; tiles at {string.Join(", ", ActiveTileZ())}");
         play.NoExceptions();
@@ -111,7 +116,7 @@ public class RunTests
     public void RoadIsNotPlacedTwiceWhenTheCarMovesBack()
     {
         var play = new Play();
-        play.Do("click Start", "run 3");
+        play.Do("click Continue", "click Start", "run 3");
         var p = Play.Player.transform.position;
         Play.Player.transform.position = new Vector3(p.x, p.y, p.z - 45); // back into a cell already reached
         play.Do("run 2");
@@ -134,7 +139,7 @@ public class RunTests
     public void TrafficComesInALaneMeetsThePlayerHonksAndGoesAwayOncePassed()
     {
         var play = new Play(seed: 16); // the first car comes in the other lane
-        play.Do("click Start", "run 1.6");
+        play.Do("click Continue", "click Start", "run 1.6");
         var car = Assert.Single(GameObject.FindGameObjectsWithTag("Obstacle"));
         float gap = car.transform.position.z - Z;
         Assert.InRange(gap, 40f, 220f);
@@ -144,7 +149,7 @@ public class RunTests
         for (int i = 0; i < 200 && car.transform.position.z > Z; i++) play.Do("run 0.0167");
         Assert.True(Engine.SceneObjects.Single(o => o.name == "Honk" && o.transform.parent == car.transform).activeSelf);
         play.Do("run 1.5");
-        Assert.False(car.activeInHierarchy);
+        Assert.False(car);                                       // destroyed: a car is never reused with its first life
         play.Do("run 1.5");
         Assert.True(Play.Shown("GameOverCanvas")); // a later one, in the player's lane, meets it
         play.NoExceptions();
@@ -169,7 +174,7 @@ public class RunTests
     public void DifficultyStepsShrinkCarSpacingOncePointsPassThem()
     {
         var play = new Play();
-        play.Do("click Start");
+        play.Do("click Continue", "click Start");
         var gaps = SpawnGaps(play, 4);
         Assert.NotEmpty(gaps);
         Assert.All(gaps, g => Assert.Equal(40f, g, 1f));
@@ -205,12 +210,17 @@ public class RunTests
     public void ComboFactorRises3Then5Then7()
     {
         var play = new Play();
-        play.Do("click Start", "run 1.5");
+        Today<Challenge_multiplier>();
+        play.Do("click Continue", "click Start", "run 1.5", "put Car 4 20", "run 1", "put Car 4 20", "run 1");
+        Assert.Equal(5 / 7f, Play.Slider("ChallengeProgress"), 3);
+        play.Do("load Game", "run 0.5", "click Start", "run 1.5");
         foreach (var factor in new[] { "3", "5", "7" })
         {
             play.Do("put Car 4 20", "run 1");
             Assert.Equal(factor, Play.Text("Combo"));
+            Assert.Equal(factor == "7" ? 1 : 5 / 7f, Play.Slider("ChallengeProgress"), 3);   // a lower combo after the reload keeps it
         }
+        Assert.Equal(50, PlayerPrefs.GetInt("coins"));
         play.NoExceptions();
     }
 
@@ -236,7 +246,7 @@ public class RunTests
     public void AWorseRunKeepsTheBestScore()
     {
         var play = new Play();
-        play.Do("click Start", "run 5", "put Car 0 15", "run 1.5");
+        play.Do("click Continue", "click Start", "run 5", "put Car 0 15", "run 1.5");
         Assert.True(Play.Shown("GameOverCanvas"));
         int best = Score;
         play.Do("load Game", "run 0.5", "click Start", "run 3.2", "put Car 0 15", "run 1.5");
@@ -264,7 +274,7 @@ public class RunTests
     public void CarHitWhileInvulnerableIsKnockedAway()
     {
         var play = new Play();
-        play.Do("click Start", "run 1");
+        play.Do("click Continue", "click Start", "run 1");
         var car = Put(play, "Car 0 12");
         play.Do("run 0.4");
         Assert.NotEqual("Obstacle", car.tag);

@@ -14,7 +14,7 @@ public class SceneTests
     {
         var play = new Play();
         var cam = Play.Get<Animator>("GameCamera");
-        play.Do("click Start", "run 0.5");
+        play.Do("click Continue", "click Start", "run 0.5");
         int seen = cam.Triggers.Count;
         play.Do("put Tunnel 0 10", "run 0.5");
         Assert.Equal(new[] { "tunnel" }, cam.Triggers.Skip(seen));
@@ -29,7 +29,7 @@ public class SceneTests
     {
         var play = new Play();
         var mill = Play.Get<Animator>("Windmill");
-        play.Do("click Start", "run 2.9");
+        play.Do("click Continue", "click Start", "run 2.9");
         Assert.Empty(mill.Triggers);                             // the first comes after 3 s
         play.Do("run 20");
         Assert.InRange(mill.Triggers.Count, 5, 11);              // then one every 2 to 4 s
@@ -63,16 +63,16 @@ public class SceneTests
         int shots = 0;
         for (; enemy && shots < 10; shots++)
         {
+            var before = Engine.SceneObjects.ToList();
             play.Do("button Fire1", "run 1");
-            if (!enemy) break;
-            var text = Engine.SceneObjects.LastOrDefault(o => o.name == "CombatText(Clone)");
-            Assert.True(text != null, "no damage text after shot " + (shots + 1) + "; Time.timeScale " + Time.timeScale);
+            var text = Engine.SceneObjects.Except(before).LastOrDefault(o => o.name == "CombatText(Clone)");
+            Assert.True(text != null, "no damage text after shot " + (shots + 1));   // the killing hit's too
             Assert.Equal("10", text.GetComponent<Text>().text);
             kinds.UnionWith(text.GetComponent<Animator>().Triggers);
-            Assert.True(enemy.transform.position.x < x);         // MoveScript drifts it to -x
+            if (enemy) Assert.True(enemy.transform.position.x < x);   // MoveScript drifts it to -x
         }
-        Assert.False(enemy);
-        Assert.InRange(shots, 2, 9);
+        Assert.Equal(5, shots);                                  // 50 health, 10 a hit
+        Assert.DoesNotContain("Hit enemy", play.Do("button Fire1", "run 2.5"));
         Assert.Equal(new[] { "Crit", "Hit" }, kinds.OrderBy(k => k));
         play.NoExceptions();
     }

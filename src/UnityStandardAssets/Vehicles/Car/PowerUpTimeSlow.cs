@@ -220,10 +220,12 @@ namespace UnityStandardAssets.Vehicles.Car
           Vector3 position = collision.gameObject.transform.position;
           Instantiate(TimeSlowCollectPrefab, position, identity);
         }
-        // This collision path boosts the player; the trigger path notifies cT instead.
+        // This collision path also boosts the player.
         if (speedPlayerUpOnTimeSlow && PUB != null)
           PUB.speedUpOnly(DurationOfTimeSlow);
         Destroy(collision.gameObject);
+        if(cT != null)
+          cT.gameObject.SendMessage("timeslowed");
       }
     }
 
