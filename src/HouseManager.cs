@@ -129,7 +129,7 @@ public class HouseManager : MonoBehaviour
         houseIndex = PlayerPrefs.GetInt(keyHouse);
 
         // Price and cash are re-read from PlayerPrefs here instead of trusting the earlier check.
-        if ((price > 0) && price <= cash)
+        if ((price >= 0) && price <= cash)
         {
             cash -= price;
             PlayerPrefs.SetInt(coinKey, cash);

@@ -131,10 +131,8 @@ public class UIPressBottonToStart : MonoBehaviour {
                 actualCameraDistance = Mathf.Lerp(actualCameraDistance, originalDistance, startLerp);
                 if (actualCameraDistance > -0.1f) {
                     actualCameraDistance = 0f;
-                    // Clearing startDone also stops the invulnerability countdown above.
-                    // Invulnerability and the FX are switched off only if
-                    // invulnerabelTimeAtStartup runs out before the zoom finishes.
-                    startDone = false;
+                    // startDone stays set until the invulnerability countdown above has run out too.
+                    startDone = invulnerabilityTime > 0;
                 }
             }
             acrr.m_distanceOffset = actualCameraDistance;

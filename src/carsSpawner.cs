@@ -162,7 +162,7 @@ public class carsSpawner : MonoBehaviour
             msxyz.speed = spawnedCarSpeed;
         }
 
-        if (TimedSpawn)
+        if (TimedSpawn && condi)
         {
             CollisionKi ck = spawned.GetComponent<CollisionKi>();
             // Timed cars skip autoHomogenize and self-destroy at 120 units away.

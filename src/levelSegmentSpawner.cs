@@ -103,9 +103,9 @@ public class levelSegmentSpawner : MonoBehaviour
             // Sets with loadAll place all their tiles at once by recursing to the next tile index.
             if (!setDone && segmentPool[actualSet].loadAll)
             {
-                // Bumping the tracked positions during recursion mirrors the bookkeeping done in
-                // Update.
-                oldQantPos = tilePos - 1;
+                // Bumping the tracked positions during recursion to the player cell whose spawn would
+                // place the next tile, as Update would have.
+                oldQantPos = tilePos - preSpawnTile + 1;
 
                 tilePos++;
                 if (oldQantPos > maxQantPos)
@@ -143,7 +143,7 @@ public class levelSegmentSpawner : MonoBehaviour
 
             if (!setDone && BenchmarkSet.loadAll)
             {
-                oldQantPos = tilePos - 1;
+                oldQantPos = tilePos - preSpawnTile + 1;
 
                 tilePos++;
                 if (oldQantPos > maxQantPos)

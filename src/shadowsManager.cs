@@ -44,9 +44,8 @@ public class shadowsManager : MonoBehaviour {
 
 		if (DirectionalLightObject!=null) {
 			foreach (LightObject lightObject in DirectionalLightObject) {
-				// Level 1 turns every light off. Any other level turns all of them on, and the
-				// button ends up showing the last entry's QualityText.
-				if (shadowLevel == 1) {					
+				// Only the entry at the level's index is on, and the button shows its QualityText.
+				if (lightObject != DirectionalLightObject[shadowLevel]) {					
 					lightObject.light.enabled = false;
 				} else {
 					lightObject.light.enabled = true;

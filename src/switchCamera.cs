@@ -20,10 +20,10 @@ public class switchCamera : MonoBehaviour {
 		if (cameraindex > maxCameras) {
 			cameraindex = 0;
 		}
-		// cameraindex must name the camera that is currently enabled. The next one is switched on
-		// before the old one is switched off.
-		cams [cameraindex].enabled = true;
+		// cameraindex must name the camera that is currently enabled. The old one is switched off
+		// before the next one is switched on, so a single camera stays on.
 		cams [cameraindex_old].enabled = false;
+		cams [cameraindex].enabled = true;
 	}
 
 }

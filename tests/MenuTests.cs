@@ -247,14 +247,16 @@ public class MenuTests
     public void ShadowQualityCyclesAndIsKept()
     {
         var play = new Play();
-        Assert.Equal(new[] { true, true }, ShadowLights);
+        Assert.Equal(new[] { true, false }, ShadowLights);
+        Assert.Equal("SHADOWS    LOW", Play.Text("ShadowButton"));
         play.Do("click Continue", "click OpenSettings", "click ShadowQuality");
-        Assert.Equal(new[] { false, false }, ShadowLights);
-        play.Do("load Game", "run 0.5");
-        Assert.Equal(new[] { false, false }, ShadowLights);
-        play.Do("click OpenSettings", "click ShadowQuality");   // past the last setting: back to the first
-        Assert.Equal(new[] { true, true }, ShadowLights);
+        Assert.Equal(new[] { false, true }, ShadowLights);
         Assert.Equal("SHADOWS    HIGH", Play.Text("ShadowButton"));
+        play.Do("load Game", "run 0.5");
+        Assert.Equal(new[] { false, true }, ShadowLights);
+        play.Do("click OpenSettings", "click ShadowQuality");   // past the last setting: back to the first
+        Assert.Equal(new[] { true, false }, ShadowLights);
+        Assert.Equal("SHADOWS    LOW", Play.Text("ShadowButton"));
         play.NoExceptions();
     }
 
@@ -373,6 +375,11 @@ public class MenuTests
         play.Do("click Camera");
         Assert.True(Play.Get<Camera>("GameCamera").enabled);
         Assert.False(Play.Get<Camera>("TopCamera").enabled);
+        var single = Play.Get<switchCamera>("SettingsCanvas");   // a scene with one camera: it stays on
+        single.cams = new[] { Play.Get<Camera>("GameCamera") };
+        single.maxCameras = 0;
+        play.Do("click Camera");
+        Assert.True(Play.Get<Camera>("GameCamera").enabled);
         play.NoExceptions();
     }
 

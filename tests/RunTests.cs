@@ -74,6 +74,20 @@ public class RunTests
     }
 
     [Fact]
+    public void StartupInvulnerabilityLongerThanTheCameraEaseStillEnds()
+    {
+        var play = new Play();
+        Play.Get<UIPressBottonToStart>("Scripts").invulnerabelTimeAtStartup = 6;
+        play.Do("click Continue", "click Start", "run 5.8");
+        Assert.True(Play.Get<OnCollisionActivate>("Player").invulnerable);
+        Assert.True(Play.Object("StartFx").activeSelf);
+        play.Do("run 0.4");
+        Assert.False(Play.Get<OnCollisionActivate>("Player").invulnerable);
+        Assert.False(Play.Object("StartFx").activeSelf);
+        play.NoExceptions();
+    }
+
+    [Fact]
     public void TapAfterDelayOrAxisSwitchesLaneAtTheCarsSpeed()
     {
         var play = new Play();
@@ -102,12 +116,15 @@ public class RunTests
         play.NoExceptions();
     }
 
-    [Fact]
-    public void RoadAheadHasNoGaps()
+    [Theory]
+    [InlineData(2)]
+    [InlineData(3)]   // tiles placed further ahead: a set placed all at once must not leave a gap behind it
+    public void RoadAheadHasNoGaps(int preSpawnTile)
     {
         var play = new Play();
-        play.Do("click Continue", "click Start", "run 6");
-        for (float z = (int)(Z / 40) * 40; z <= Z + 40; z += 40)
+        Play.Get<levelSegmentSpawner>("Scripts").preSpawnTile = preSpawnTile;
+        play.Do("click Continue", "click Start", "run 12");
+        for (float z = (int)(Z / 40) * 40; z <= Z + 40 * (preSpawnTile - 1); z += 40)
             Assert.True(ActiveTileZ().Any(t => Mathf.Abs(t - z) < 1), $"no tile at {z}; tiles at {string.Join(", ", ActiveTileZ())}");
         play.NoExceptions();
     }
@@ -152,6 +169,47 @@ public class RunTests
         Assert.False(car);                                       // destroyed: a car is never reused with its first life
         play.Do("run 1.5");
         Assert.True(Play.Shown("GameOverCanvas")); // a later one, in the player's lane, meets it
+        play.NoExceptions();
+    }
+
+    [Fact]
+    public void PooledTrafficIsPlacedAfreshEachTimeItIsRespawned()
+    {
+        var play = new Play(seed: 7); // cars are reused before the first crash
+        foreach (var prefab in Play.Get<carsSpawner>("Scripts").carPool)
+            prefab.GetComponent<selfdestroyWhenCarIsAway>().useLeanPool = true; // a scene that pools its traffic
+        play.Do("click Continue", "click Start");
+        var lives = new Dictionary<GameObject, (int count, bool active, float lane, float z, bool placed)>();
+        for (int f = 0; f < 600 && !Play.Shown("GameOverCanvas"); f++)
+        {
+            play.Do("run 0.0167");
+            foreach (var car in Engine.SceneObjects.Where(o => o.tag == "Obstacle" && o.GetComponent<UnityStandardAssets.Vehicles.Car.CollisionKi>()))
+            {
+                var p = car.transform.position;
+                lives.TryGetValue(car, out var life);
+                if (!car.activeSelf)
+                {
+                    if (life.active) Assert.True(life.placed, "no first placement in life " + life.count);
+                    lives[car] = (life.count, false, 0, 0, false);
+                    continue;
+                }
+                if (!life.active) { lives[car] = (life.count + 1, true, p.x, p.z, false); continue; }
+                Assert.Equal(life.lane, p.x, 0.5f);                 // it keeps the lane it was spawned in
+                lives[car] = (life.count, true, life.lane, p.z, life.placed || Mathf.Abs(p.z - life.z) > 5); // the first placement moves it to meet the player
+            }
+        }
+        Assert.Contains(lives.Values, l => l.count > 1 && l.active && l.placed);
+        play.NoExceptions();
+    }
+
+    [Fact]
+    public void TimedTrafficSpawnsOnlyWhereTheLaneHasRoom()
+    {
+        var play = new Play();
+        Play.Get<carsSpawner>("Scripts").TimedSpawn = true; // a menu that is not paused, with traffic on a timer
+        Time.timeScale = 1;
+        play.Do("click Continue", "run 7");
+        Assert.NotEqual(0, Play.Count("Obstacle"));         // a timed car came; those with no room are skipped
         play.NoExceptions();
     }
 

@@ -75,12 +75,14 @@ namespace UnityStandardAssets.Vehicles.Car {
         protected virtual void OnSpawn() {
             first = false;
             distance = 0;
+            spawnPosition = this.transform.position;
+            StartCoroutine(shortDelay());
         }
 
         protected virtual void OnDespawn() {
             first = false;
             started = false;
-            // Clearing first allows one fresh placement after the next spawn.
+            // Clearing first allows one fresh placement after the next spawn, from its new position.
             this.transform.position = Vector3.zero;
         }
 

@@ -47,11 +47,12 @@ namespace UnityStandardAssets.Vehicles.Car
 
 
     /// <summary>
-    /// Pauses at once without checking the current state; calling it while paused also clears the
-    /// countdown text.
+    /// Pauses at once without checking the current state; calling it while paused also cancels the
+    /// resume countdown and clears its text.
     /// </summary>
     public void doPause()
     {
+      triggerBackFromPause = false;
       PauseTextCanvas.enabled = true;
       __isPaused = true;
       PauseButtonImage.sprite = PlaySprite;
