@@ -524,7 +524,7 @@ public static class GameScene
         honk.honkObject = B.Obj("Honk", c, new Vector3(0, 2, 0));
         honk.honkObject.SetActive(false);
         c.AddComponent<DistancePointsMultiplier>();
-        AwayDestroy(c, false, 30); // destroyed once passed: its scripts set up only in Start, so a reused copy would keep its first life
+        AwayDestroy(c, false, 30); // destroyed once passed: its honk and close-pass multiplier fire once per object, so a reused copy would not
         var wreck = B.Box("Wreck", Vector3.zero, new Vector3(size.x, size.y / 2, size.z), c);
         wreck.GetComponent<BoxCollider>().enabled = false;
         var dismount = c.AddComponent<dismount_traffic>();

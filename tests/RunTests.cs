@@ -166,7 +166,7 @@ public class RunTests
         for (int i = 0; i < 200 && car.transform.position.z > Z; i++) play.Do("run 0.0167");
         Assert.True(Engine.SceneObjects.Single(o => o.name == "Honk" && o.transform.parent == car.transform).activeSelf);
         play.Do("run 1.5");
-        Assert.False(car);                                       // destroyed: a car is never reused with its first life
+        Assert.False(car);                                       // destroyed: a reused car would not honk again
         play.Do("run 1.5");
         Assert.True(Play.Shown("GameOverCanvas")); // a later one, in the player's lane, meets it
         play.NoExceptions();
