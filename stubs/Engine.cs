@@ -20,10 +20,10 @@ namespace UnityEngine
         public static string ActiveScene { get; private set; } = "";
 
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static List<GameObject> objects = new List<GameObject>();
-        static List<Coroutine> coroutines = new List<Coroutine>();
-        static List<(float due, Object target)> destroys = new List<(float, Object)>();
-        static List<(float due, Action action)> timers = new List<(float, Action)>();
+        static readonly List<GameObject> objects = new List<GameObject>();
+        static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<(float due, Object target)> destroys = new List<(float, Object)>();
+        static readonly List<(float due, Action action)> timers = new List<(float, Action)>();
         static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static string pendingLoad;
         static float fixedAccumulator;
@@ -46,11 +46,17 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             if (!builders.TryGetValue(name, out var build)) { Debug.LogError("Scene '" + name + "' couldn't be loaded."); return; }
+            ClearScene();
+            ActiveScene = name;
+            build();
+        }
+
+        /// <summary>Destroys the scene's root objects (OnDestroy runs) and drops its coroutines, destroys, timers and loads.</summary>
+        static void ClearScene()
+        {
             foreach (var go in objects.ToList()) if (go.transform.parentTransform is null) DestroyNow(go);
             objects.Clear(); coroutines.Clear(); destroys.Clear(); timers.Clear(); loads.Clear();
             pendingLoad = null;
-            ActiveScene = name;
-            build();
         }
 
         /// <summary>Takes the object and its children out of the scene: a prefab gets no calls and is found by no Find.</summary>
@@ -69,10 +75,8 @@ namespace UnityEngine
 
         public static void Reset(int seed = 1)
         {
-            foreach (var go in objects.ToList()) if (go.transform.parentTransform is null) DestroyNow(go);
-            objects = new List<GameObject>(); coroutines = new List<Coroutine>();
-            destroys = new List<(float, Object)>(); timers = new List<(float, Action)>(); loads.Clear();
-            pendingLoad = null; ActiveScene = ""; fixedAccumulator = 0;
+            ClearScene();
+            ActiveScene = ""; fixedAccumulator = 0;
             frame = 0; scaledTime = realTime = 0; ExceptionCount = 0;
             Time.timeScale = 1f; Time.deltaTime = 0f;
             PlayerPrefs.DeleteAll();

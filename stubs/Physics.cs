@@ -101,6 +101,7 @@ namespace UnityEngine
 
             var boxes = Boxes();
             var bodied = boxes.Select(b => HasBody(b.gameObject)).ToList();
+            var bounds = boxes.Select(Bounds).ToList();
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             var starting = new List<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < boxes.Count; i++)
@@ -108,8 +109,8 @@ namespace UnityEngine
                 {
                     BoxCollider a = boxes[i], b = boxes[j];
                     if (a.gameObject == b.gameObject || !(bodied[i] || bodied[j])) continue;
-                    var (amin, amax) = Bounds(a);
-                    var (bmin, bmax) = Bounds(b);
+                    var (amin, amax) = bounds[i];
+                    var (bmin, bmax) = bounds[j];
                     if (amin.x >= bmax.x || bmin.x >= amax.x || amin.y >= bmax.y || bmin.y >= amax.y || amin.z >= bmax.z || bmin.z >= amax.z) continue;
                     now.Add((a, b));
                     if (!overlapping.Contains((a, b))) starting.Add((a, b));
