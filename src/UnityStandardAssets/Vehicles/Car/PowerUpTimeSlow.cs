@@ -98,9 +98,9 @@ namespace UnityStandardAssets.Vehicles.Car
     {
       if (triggerBackFromPause)
       {
-        float num1 = Time.realtimeSinceStartup;
-        float num2 = TimeUntilPauseDeactivation - num1;
-        if (num1 > TimeUntilPauseDeactivation)
+        float now = Time.realtimeSinceStartup;
+        float secondsLeft = TimeUntilPauseDeactivation - now;
+        if (now > TimeUntilPauseDeactivation)
         {
           Time.timeScale = 1f;
           triggerBackFromPause = false;
@@ -112,8 +112,8 @@ namespace UnityStandardAssets.Vehicles.Car
         if (PauseTimeLeft != null)
         {
           // Truncation plus one shows whole seconds left: 2.3 s remaining displays 3.
-          int num3 = (int) num2 + 1;
-          PauseTimeLeft.text = num3.ToString();
+          int secondsShown = (int) secondsLeft + 1;
+          PauseTimeLeft.text = secondsShown.ToString();
         }
       }
       // While paused, the slow countdown and its end handling are skipped, so nothing overwrites
@@ -170,10 +170,7 @@ namespace UnityStandardAssets.Vehicles.Car
           // Each fixed step closes lerpSpeed of the remaining gap: 0.5, 0.525, 0.549 and so on.
           // FixedUpdate steps follow scaled time, so the ramp is slower in real time while
           // timeScale is low.
-          float a = __timeScaleLerp;
-          float b = 1f;
-          float t = lerpSpeed;
-          __timeScaleLerp = Mathf.Lerp(a, b, t);
+          __timeScaleLerp = Mathf.Lerp(__timeScaleLerp, 1f, lerpSpeed);
           Time.timeScale = __timeScaleLerp;
         }
         else
@@ -217,9 +214,7 @@ namespace UnityStandardAssets.Vehicles.Car
           activateOnTimeSlow.SetActive(true);
         if (TimeSlowCollectPrefab != null)
         {
-          Quaternion identity = Quaternion.identity;
-          Vector3 position = collision.gameObject.transform.position;
-          Instantiate(TimeSlowCollectPrefab, position, identity);
+          Instantiate(TimeSlowCollectPrefab, collision.gameObject.transform.position, Quaternion.identity);
         }
         // This collision path also boosts the player.
         if (speedPlayerUpOnTimeSlow && PUB != null)
@@ -254,9 +249,7 @@ namespace UnityStandardAssets.Vehicles.Car
           activateOnTimeSlow.SetActive(true);
         if (TimeSlowCollectPrefab != null)
         {
-          Quaternion identity = Quaternion.identity;
-          Vector3 position = collider.gameObject.transform.position;
-          Instantiate(TimeSlowCollectPrefab, position, identity);
+          Instantiate(TimeSlowCollectPrefab, collider.gameObject.transform.position, Quaternion.identity);
         }
         Destroy(collider.gameObject);
         if(cT != null)
