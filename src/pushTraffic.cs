@@ -24,23 +24,21 @@ public class pushTraffic : MonoBehaviour {
         Instantiate(explosionPrefab, position, Quaternion.identity);
 
       // The obstacle must have both moveScriptXYZ and a Rigidbody, or these lines throw.
-      moveScriptXYZ component1 = other.gameObject.GetComponent<moveScriptXYZ>();
-      component1.enabled = false;
-      Rigidbody component2 = other.gameObject.GetComponent<Rigidbody>();
+      moveScriptXYZ mover = other.gameObject.GetComponent<moveScriptXYZ>();
+      mover.enabled = false;
+      Rigidbody body = other.gameObject.GetComponent<Rigidbody>();
       // Freeing all constraints lets the random velocity and spin take full effect.
-      component2.constraints = RigidbodyConstraints.None;
-      position = other.gameObject.transform.position;
-      position.y = 0.1f;
-      Vector3 vector3 = component2.velocity;
-      vector3.y = UnityEngine.Random.Range(minimalExplosionValues.y, maximalExplosionValues.y);
-      vector3.x = UnityEngine.Random.Range(minimalExplosionValues.x, maximalExplosionValues.x);
-      vector3.z = UnityEngine.Random.Range(minimalExplosionValues.z, maximalExplosionValues.z);
-      component2.velocity = vector3;
+      body.constraints = RigidbodyConstraints.None;
+      Vector3 velocity = body.velocity;
+      velocity.y = UnityEngine.Random.Range(minimalExplosionValues.y, maximalExplosionValues.y);
+      velocity.x = UnityEngine.Random.Range(minimalExplosionValues.x, maximalExplosionValues.x);
+      velocity.z = UnityEngine.Random.Range(minimalExplosionValues.z, maximalExplosionValues.z);
+      body.velocity = velocity;
       // The int overload excludes the maximum, so each axis is a whole number from 0 to 359.
       float x = UnityEngine.Random.Range(0, 360);
       float y = UnityEngine.Random.Range(0, 360);
       float z = UnityEngine.Random.Range(0, 360);
-      component2.angularVelocity = new Vector3(x, y, z);
+      body.angularVelocity = new Vector3(x, y, z);
       // Retagging keeps later contacts from pushing the same object again.
       other.gameObject.tag = "Untagged";
     }
@@ -56,21 +54,19 @@ public class pushTraffic : MonoBehaviour {
       Vector3 position = contact.point;
       if (explosionPrefab != null)
         Instantiate(explosionPrefab, position, rotation);
-      moveScriptXYZ component1 = collision.gameObject.GetComponent<moveScriptXYZ>();
-      component1.enabled = false;
-      Rigidbody component2 = collision.gameObject.GetComponent<Rigidbody>();
-      component2.constraints = RigidbodyConstraints.None;
-      position = collision.gameObject.transform.position;
-      position.y = 0.1f;
-      Vector3 vector3 = component2.velocity;
-      vector3.y = UnityEngine.Random.Range(minimalExplosionValues.y, maximalExplosionValues.y);
-      vector3.x = UnityEngine.Random.Range(minimalExplosionValues.x, maximalExplosionValues.x);
-      vector3.z = UnityEngine.Random.Range(minimalExplosionValues.z, maximalExplosionValues.z);
-      component2.velocity = vector3;
+      moveScriptXYZ mover = collision.gameObject.GetComponent<moveScriptXYZ>();
+      mover.enabled = false;
+      Rigidbody body = collision.gameObject.GetComponent<Rigidbody>();
+      body.constraints = RigidbodyConstraints.None;
+      Vector3 velocity = body.velocity;
+      velocity.y = UnityEngine.Random.Range(minimalExplosionValues.y, maximalExplosionValues.y);
+      velocity.x = UnityEngine.Random.Range(minimalExplosionValues.x, maximalExplosionValues.x);
+      velocity.z = UnityEngine.Random.Range(minimalExplosionValues.z, maximalExplosionValues.z);
+      body.velocity = velocity;
       float x = UnityEngine.Random.Range(0, 360);
       float y = UnityEngine.Random.Range(0, 360);
       float z = UnityEngine.Random.Range(0, 360);
-      component2.angularVelocity = new Vector3(x, y, z);
+      body.angularVelocity = new Vector3(x, y, z);
       collision.gameObject.tag = "Untagged";
     }
   }
