@@ -51,7 +51,7 @@ public class CrateCombatText : MonoBehaviour
 
     GameObject InitCBT(string text)
     {
-        GameObject go = Instantiate(CBTprefab) as GameObject;
+        GameObject go = Instantiate(CBTprefab);
 
         RectTransform rectTransform = go.GetComponent<RectTransform>();
 

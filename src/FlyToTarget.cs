@@ -59,7 +59,7 @@ public class FlyToTarget : MonoBehaviour {
 				if (destroyFx != null)
 				{
 					Transform instance;
-					instance = (Transform)Instantiate(destroyFx, gameObject.transform.position, Quaternion.identity);
+					instance = Instantiate(destroyFx, gameObject.transform.position, Quaternion.identity);
 					// The effect takes this object's parent so it stays in the same hierarchy.
 					instance.parent = this.gameObject.transform.parent;
 				}

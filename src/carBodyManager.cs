@@ -309,7 +309,7 @@ public class carBodyManager : MonoBehaviour
     /// scale apply inside the old car's parent.
     /// </summary>
     private void nextBody_pool(){
-		replacement = Instantiate(skyCarPool[__actualGroup].pool[__actualBodyNr].car) as GameObject;
+		replacement = Instantiate(skyCarPool[__actualGroup].pool[__actualBodyNr].car);
         replacement.transform.parent = originalSkyCar.transform.parent;
 			defined_transform = replacement.GetComponent<TransformPreDefine>();
             targetBodyPosition = defined_transform.Position;
@@ -331,7 +331,7 @@ public class carBodyManager : MonoBehaviour
 	/// unchanged, and the indices are not range checked.
 	/// </summary>
 	public void fastSelCarBody(int group, int id){
-		replacement = Instantiate(skyCarPool[group].pool[id].car) as GameObject;
+		replacement = Instantiate(skyCarPool[group].pool[id].car);
         replacement.transform.parent = originalSkyCar.transform.parent;
 			defined_transform = replacement.GetComponent<TransformPreDefine>();
             targetBodyPosition = defined_transform.Position;
