@@ -69,7 +69,7 @@ public class carsSpawner : MonoBehaviour
             {
                 carLeftDirection.z = -1f;
                 carMiddleDirection.z = -1f;
-                carRightDirection.z = 1f; ;
+                carRightDirection.z = 1f;
             }else
             {
                 carLeftDirection.z = +1f;
@@ -119,22 +119,22 @@ public class carsSpawner : MonoBehaviour
         }
 
         Vector3 spCarPos = spawnCarPos;
-        bool condi;
+        bool hasRoom;
 
         if (!inZDirection)
         {
             spCarPos.x += position;
             // A car is placed only more than 12 units past the previous one; since
             // lastXSpawnPosition starts at 0, positions of 12 or less never spawn.
-            condi = (spCarPos.x - 12) > lastXSpawnPosition;
+            hasRoom = (spCarPos.x - 12) > lastXSpawnPosition;
         }
         else
         {
             spCarPos.z += position;
-            condi = (spCarPos.z - 12) > lastXSpawnPosition;
+            hasRoom = (spCarPos.z - 12) > lastXSpawnPosition;
         }
 
-        if (condi)
+        if (hasRoom)
         {
 
             int i = Random.Range(0, carPool.Length);
@@ -162,7 +162,7 @@ public class carsSpawner : MonoBehaviour
             msxyz.speed = spawnedCarSpeed;
         }
 
-        if (TimedSpawn && condi)
+        if (TimedSpawn && hasRoom)
         {
             CollisionKi ck = spawned.GetComponent<CollisionKi>();
             // Timed cars skip autoHomogenize and self-destroy at 120 units away.

@@ -12,9 +12,9 @@ public class firstStartCanvasSetter : MonoBehaviour {
 
         // GetInt returns 0 for a missing key, so only a fresh install or cleared prefs enters
         // here.
-        int temp = PlayerPrefs.GetInt("firstStartUp"); ;
+        int firstStartUp = PlayerPrefs.GetInt("firstStartUp");
 
-        if (temp == 0)
+        if (firstStartUp == 0)
         {
 
             if (canvasToDeactivate != null)

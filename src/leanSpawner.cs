@@ -8,7 +8,7 @@ using Lean;
 public class leanSpawner : MonoBehaviour {
 
 	public GameObject[] LeanSpawnObjects;
-    private bool latestartecex = false;
+    private bool lateStartDone = false;
 
 
     // Use this for initialization
@@ -21,7 +21,7 @@ public class leanSpawner : MonoBehaviour {
     {
         // The flag makes this run only once; doing it in Update rather than Start defers it to the
         // first frame.
-        if(!latestartecex)
+        if(!lateStartDone)
         {
             if (LeanSpawnObjects != null)
             {
@@ -30,7 +30,7 @@ public class leanSpawner : MonoBehaviour {
                     LeanPool.Spawn(go,new Vector3(-150,0,0),Quaternion.identity);
                 }
             }
-            latestartecex = true;
+            lateStartDone = true;
         }
     }
 }
