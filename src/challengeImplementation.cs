@@ -202,7 +202,7 @@ public class challengeImplementation : MonoBehaviour
     {
         // Progress counts only while the challenge is active, not completed, and challenges are
         // enabled; the bar does not move until calculatePercentage is called.
-        if (_cState.active && !_cState.isCompleted && _cState.challengeTimer != null && _cState.challengeTimer.challengesEnabled && _cState.active == true && !_cState.isCompleted)
+        if (_cState.active && !_cState.isCompleted && _cState.challengeTimer != null && _cState.challengeTimer.challengesEnabled)
         {
             _cState.__numberReached += value;
         }
